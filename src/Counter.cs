@@ -1,0 +1,23 @@
+using UnityEngine;
+
+
+public class Counter : MonoBehaviour
+{
+    public static int jump_count = 0;
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void Count_once()
+    {
+        jump_count += 1;
+    }
+
+}
