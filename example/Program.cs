@@ -9,6 +9,8 @@ using UnityEngine.UI;
 public static class Host
 {
     public static string scene;
+    // Where the leaderboard scene finds its server: the stand-in on this machine.
+    public static string leaderboardAddr = "127.0.0.1:5000";
 
     public static void Main()
     {
@@ -167,6 +169,7 @@ public static class Host
         UpdateLeaderboard board = Make("LeaderboardManager").AddComponent<UpdateLeaderboard>();
         board.sampleText = sample;
         board.myCanva = canvas;
+        board.addr = leaderboardAddr;
         SubmmitScore submit = Make("Submit").AddComponent<SubmmitScore>();
         submit.lbManager = board.gameObject;
         submit.NameInput = Make("NameInput");

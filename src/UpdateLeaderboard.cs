@@ -16,7 +16,7 @@ public class UpdateLeaderboard : MonoBehaviour {
 	private int playerNum = 10;
 	private bool has_print = false;
 	private string ld_info = "";
-	private string addr = "203.0.113.10:5000";
+	public string addr = "203.0.113.10:5000";
 
 	void Start () {
 		interval = (bottomY - topY) / playerNum;
