@@ -82,7 +82,8 @@ public static class Host
                 + " arrows " + Engine.objects.Count(o => o.name == "Arrow(Clone)") + " jumps " + Counter.jump_count
                 + " flames [" + string.Join(" ", flames) + "] powerMax " + player.GetComponent<PlayerController>().powerMax
                 + " camera " + cam.transform.position + " rotation_record " + cam.GetComponent<camearaChase>().rotation_record
-                + " fade " + cam.GetComponent<Fade>().rawImage.color.a.ToString("F2");
+                + " fade " + cam.GetComponent<Fade>().rawImage.color.a.ToString("F2")
+                + " flame_huge sprite " + (GameObject.Find("flame_huge").GetComponent<SpriteRenderer>().sprite?.name ?? "none");
         }
         var rows = Engine.objects.Where(o => o.name == "SampleText(Clone)").Select(o => o.GetComponent<Text>().text).ToList();
         return "LeaderBoard_Online: " + string.Join(" | ", Enumerable.Range(0, rows.Count / 2).Select(i => rows[i] + " " + rows[i + rows.Count / 2]))
@@ -158,6 +159,7 @@ public static class Host
         GameObject flame = Make(name, 0f, 0.5f);
         flame.AddComponent<Animator>();
         flame.AddComponent<FlameAnimation>();
+        flame.AddComponent<SpriteRenderer>();
         return flame;
     }
 

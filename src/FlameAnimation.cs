@@ -18,6 +18,6 @@ public class FlameAnimation : MonoBehaviour
     }
 
     public void changeSpriteByImage(string resource_path) {
-
+        GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(resource_path);
     }
 }

@@ -169,4 +169,15 @@ public class GameTests
         Run("frames 400");
         Assert.Equal("LeaderBoard_Online", Host.scene);
     }
+
+    [Fact]
+    public void FlameTakesTheSpriteAtAResourcePathAndNoneWhereThereIsNoImage()
+    {
+        Host.Load("Stage01");
+        SpriteRenderer renderer = GameObject.Find("flame_huge").GetComponent<SpriteRenderer>();
+        Run("send flame_huge changeSpriteByImage flame");
+        Assert.Equal("flame", renderer.sprite.name);
+        Run("send flame_huge changeSpriteByImage no_such_image");
+        Assert.Null(renderer.sprite);
+    }
 }

@@ -144,7 +144,16 @@ namespace UnityEngine
 
     public class RectTransform : Component { public Vector2 sizeDelta; }
 
-    public class SpriteRenderer : Component { }
+    public class SpriteRenderer : Component { public Sprite sprite; }
+
+    public class Sprite : Object { }
+
+    public static class Resources
+    {
+        // The project's Resources folder, which the build copies beside the program.
+        public static T Load<T>(string path) where T : Object, new() =>
+            File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png")) ? new T { name = Path.GetFileName(path) } : null;
+    }
 
     public class Animator : Component
     {
