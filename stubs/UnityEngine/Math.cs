@@ -20,7 +20,8 @@ namespace UnityEngine
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             var d = target - current;
-            return d.magnitude <= maxDistanceDelta || d.magnitude == 0f ? target : current + d / d.magnitude * maxDistanceDelta;
+            float distance = d.magnitude;
+            return distance <= maxDistanceDelta || distance == 0f ? target : current + d / distance * maxDistanceDelta;
         }
 
         public override string ToString() =>
