@@ -17,19 +17,22 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours() =>
             objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
-        public static void Start()
+        public static void Start() => Start(Behaviours());
+
+        static void Start(List<MonoBehaviour> behaviours)
         {
-            foreach (var b in Behaviours().Where(b => !b.started))
+            foreach (var b in behaviours.Where(b => !b.started))
             {
                 b.started = true;
                 b.Call("Start");
             }
         }
 
+        // Scripts made during this frame start in the next one, before their first Update.
         public static void Frame()
         {
-            Start();
             var behaviours = Behaviours();
+            Start(behaviours);
             foreach (var b in behaviours) b.Call("Update");
             foreach (var rb in objects.SelectMany(o => o.components.OfType<Rigidbody>()))
             {
