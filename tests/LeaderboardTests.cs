@@ -28,7 +28,9 @@ public class LeaderboardTests
     {
         PointAtFreePort();
         string port = Host.leaderboardAddr.Split(':')[1];
-        new Thread(() => LeaderboardServer.Main(new[] { port })) { IsBackground = true }.Start();
+        // A server that fails, or is closed when the test host exits, must not take the host down:
+        // a server that never answers fails the test below instead.
+        new Thread(() => { try { LeaderboardServer.Main(new[] { port }); } catch (Exception) { } }) { IsBackground = true }.Start();
         for (int i = 0; ; i++)
         {
             try { Get("/upload/" + Uri.EscapeDataString(board)); return; }
