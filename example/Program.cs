@@ -24,7 +24,8 @@ public static class Host
         }
     }
 
-    // Drops the scene's objects and builds the one asked for; statics such as Counter.jump_count stay.
+    // Drops the scene's objects and builds the one asked for; statics such as Counter.jump_count, which carries
+    // the jumps to the leaderboard, stay.
     public static void Load(string name)
     {
         Engine.objects.Clear();
@@ -50,6 +51,8 @@ public static class Host
                 }
                 break;
             case "key": Input.keys.Add(a[1]); break;
+            case "hold": Input.keys.Add(a[1]); Input.held.Add(a[1]); break;
+            case "release": Input.held.Remove(a[1]); break;
             case "down":
             case "move":
                 Input.mousePosition = new Vector3(float.Parse(a[1]), float.Parse(a[2]), 0f);

@@ -6,7 +6,7 @@ public class Counter : MonoBehaviour
     public static int jump_count = 0;
     void Start()
     {
-        
+        jump_count = 0;
     }
 
     // Update is called once per frame

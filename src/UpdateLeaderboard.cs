@@ -42,7 +42,7 @@ public class UpdateLeaderboard : MonoBehaviour {
 	}
 	public bool setNewPlayer(string name, int score) {
 		for(int i = 0 ; i < playerNum ; i++) {
-			if(score < int.Parse(playerScoreList[i].GetComponent<Text>().text)) {
+			if(score < int.Parse(playerScoreList[i].GetComponent<Text>().text) || playerScoreList[i].GetComponent<Text>().text == "0") {
 				for(int j = playerNum-1 ; j > i ; j--) {
 					setIPlayerName(j, playerNameList[j-1].GetComponent<Text>().text);
 					setIPlayerScore(j, int.Parse(playerScoreList[j-1].GetComponent<Text>().text));
@@ -64,7 +64,7 @@ public class UpdateLeaderboard : MonoBehaviour {
 			sss = sss + s.ToString() + "|";
 		}
 		sss = sss.Substring(0, sss.Length - 1); 
-		StartCoroutine(SendGet("http://" + addr + "/upload/"+sss));
+		StartCoroutine(SendGet("http://" + addr + "/upload/"+Uri.EscapeDataString(sss)));
 	}
 	private void downloadInfo() {
 		StartCoroutine(_downloadInfo("http://" + addr + "/getinfo"));
@@ -80,6 +80,7 @@ public class UpdateLeaderboard : MonoBehaviour {
 				int idx = 0;
 				foreach (string i in getData.text.Split('|')) {
 					string[] pp = i.Split(':');
+					if(pp.Length < 2) continue;
 					string nm = pp[0];
 					int sc = int.Parse(pp[1]);
 					setIPlayerName(idx, nm);

@@ -23,7 +23,7 @@ public class energy_drink : MonoBehaviour
             if (col.gameObject.name == "Player_cube")
             {
                 Debug.Log("trigger diink");
-                if(Input.GetKeyDown("q"))
+                if(Input.GetKey("q"))
                 {
                     buy_drink = true;
                     drink_machine_init.SetActive(false);

@@ -140,28 +140,28 @@ public class GameTests
     }
 
     [Fact]
-    public void DrinkSellsOnlyWithQ()
+    public void DrinkSellsOnlyWithQHeld()
     {
         Host.Load("Stage01");
         GameObject machine = GameObject.Find("DrinkMachine");
         Run("stay Drink");
         Assert.True(machine.activeSelf);
         Assert.Equal(520f, Player.GetComponent<PlayerController>().powerMax);
-        Run("key q", "stay Drink");
+        // q pressed on an earlier frame, still held when the physics step comes
+        Run("hold q", "frames 1", "stay Drink", "release q");
         Assert.False(machine.activeSelf);
         Assert.Equal(2000f, Player.GetComponent<PlayerController>().powerMax);
     }
 
     [Fact]
-    public void EndFliesTheCameraAndFadesToTheLeaderboardAndRRestarts()
+    public void EndFliesTheCameraAndFadesToTheLeaderboardAndRRestartsTheCount()
     {
         Host.Load("Stage01");
         Run("down 0 0", "move 0 -50", "up", "enter End");
-        int jumps = Counter.jump_count;
         Assert.True(Player.GetComponent<Collider>().enabled);
         Assert.True(Body.useGravity);
         Run("key r", "frames 1");
-        Assert.Equal(jumps, Counter.jump_count);
+        Assert.Equal(0, Counter.jump_count);
         Near(new Vector3(0f, 4f, -12f), Camera.position);
         Run("enter End", "frames 8700");
         Near(new Vector3(65.76f, 53.06f, 105.74f), Camera.position);

@@ -70,9 +70,10 @@ public class LeaderboardTests
     }
 
     [Fact]
-    public void WithoutTheServerTheFailureIsLoggedAndTheRowsStay()
+    public void WithoutTheServerTheFailureIsLoggedAndASubmitTakesTheFirstEmptyRow()
     {
         PointAtFreePort();
+        Counter.jump_count = 3;
         TextWriter stderr = Console.Error;
         var log = new StringWriter();
         Console.SetError(log);
@@ -80,5 +81,8 @@ public class LeaderboardTests
         finally { Console.SetError(stderr); }
         Assert.Contains(Host.leaderboardAddr, log.ToString());
         Assert.Equal("LeaderBoard_Online: " + string.Join(" | ", Enumerable.Range(1, 10).Select(i => "Player" + i + " 0")), Rows());
+        Host.Run("type Ann");
+        Host.Run("send Submit doSubmit");
+        Assert.Equal("LeaderBoard_Online: Ann 3 | " + string.Join(" | ", Enumerable.Range(1, 9).Select(i => "Player" + i + " 0")), Rows());
     }
 }

@@ -205,8 +205,11 @@ namespace UnityEngine
     public static class Input
     {
         public static HashSet<string> keys = new HashSet<string>();
+        // Keys held down since an earlier frame, until they are let go.
+        public static HashSet<string> held = new HashSet<string>();
         public static Vector3 mousePosition;
         public static bool GetKeyDown(string name) => keys.Contains(name);
+        public static bool GetKey(string name) => keys.Contains(name) || held.Contains(name);
     }
 
     public static class Time { public static float deltaTime = 1f / 60f; }
