@@ -56,15 +56,14 @@ public class UpdateLeaderboard : MonoBehaviour {
 		return false;
 	}
 	private void uploadInfo() {
-		string sss = "";
+		string board = "";
 		for(int i=0;i<playerNum ;i++) {
 			string nm = playerNameList[i].GetComponent<Text>().text;
 			int sc = int.Parse(playerScoreList[i].GetComponent<Text>().text);
-			Score s = new Score(nm, sc);
-			sss = sss + s.ToString() + "|";
+			board = board + new Score(nm, sc).ToString() + "|";
 		}
-		sss = sss.Substring(0, sss.Length - 1); 
-		StartCoroutine(SendGet("http://" + addr + "/upload/"+Uri.EscapeDataString(sss)));
+		board = board.Substring(0, board.Length - 1); 
+		StartCoroutine(SendGet("http://" + addr + "/upload/"+Uri.EscapeDataString(board)));
 	}
 	private void downloadInfo() {
 		StartCoroutine(_downloadInfo("http://" + addr + "/getinfo"));
@@ -78,11 +77,11 @@ public class UpdateLeaderboard : MonoBehaviour {
 		}
 		else{
 				int idx = 0;
-				foreach (string i in getData.text.Split('|')) {
-					string[] pp = i.Split(':');
-					if(pp.Length < 2) continue;
-					string nm = pp[0];
-					int sc = int.Parse(pp[1]);
+				foreach (string entry in getData.text.Split('|')) {
+					string[] pair = entry.Split(':');
+					if(pair.Length < 2) continue;
+					string nm = pair[0];
+					int sc = int.Parse(pair[1]);
 					setIPlayerName(idx, nm);
 					setIPlayerScore(idx, sc);
 					idx++;
