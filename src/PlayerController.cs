@@ -76,7 +76,7 @@ public class PlayerController : MonoBehaviour
                 //获取出发方向单位向量
                 Vector3 direction = Vector3.Normalize(MouseFollow() - mouseDownPoint);
                 //当前出力由箭头数决定
-                float power = (float)list_length / (float)maxArrow * (powerMax - powerMin) + powerMin;
+                float power = (float)list_length / maxArrow * (powerMax - powerMin) + powerMin;
 
                 //根据x,y轴上的单位方向出力
                 Vector2 force = -new Vector2(direction.x, direction.y) * power;
@@ -90,7 +90,7 @@ public class PlayerController : MonoBehaviour
                         flame_anim_mid.SetTrigger("jump");
                     if (force_damp == 4)
                         flame_anim_huge.SetTrigger("jump");
-                    rb.AddForce((force) / (2f / (float)force_damp + 0.5f));
+                    rb.AddForce(force / (2f / force_damp + 0.5f));
                 }
                 force_damp -= 1;
                 jumpcounter.Count_once();
@@ -109,7 +109,7 @@ public class PlayerController : MonoBehaviour
                 //获取出发方向单位向量
                 Vector3 direction = Vector3.Normalize(MouseFollow() - mouseDownPoint);
                 //当前出力由箭头数决定
-                float power = (float)list_length / (float)maxArrow * (powerMax - powerMin) + powerMin;
+                float power = (float)list_length / maxArrow * (powerMax - powerMin) + powerMin;
 
                 //根据y,z轴上的单位方向出力
                 Vector2 force = -new Vector2(direction.y, direction.z) * power;
@@ -123,7 +123,7 @@ public class PlayerController : MonoBehaviour
                         flame_anim_mid.SetTrigger("jump");
                     if (force_damp == 4)
                         flame_anim_huge.SetTrigger("jump");
-                    rb.AddForce(new Vector3(0f,force.x,force.y) / (2f / (float)force_damp + 0.5f));
+                    rb.AddForce(new Vector3(0f,force.x,force.y) / (2f / force_damp + 0.5f));
                 }
                 force_damp -= 1;
                 jumpcounter.Count_once();
@@ -166,7 +166,7 @@ public class PlayerController : MonoBehaviour
                     for (; currentArrowListSize < Mathf.Min(arrowListSize, maxArrow); currentArrowListSize++)
                     {
                         newObj = Instantiate(arrowTemplate);
-                        newObj.transform.position = new Vector3(currentPoint.x, currentPoint.y, currentPoint.z);
+                        newObj.transform.position = currentPoint;
                         arrowList.Add(newObj);
                     }
                 }
@@ -211,7 +211,7 @@ public class PlayerController : MonoBehaviour
                     for (; currentArrowListSize < Mathf.Min(arrowListSize, maxArrow); currentArrowListSize++)
                     {
                         newObj = Instantiate(arrowTemplate);
-                        newObj.transform.position = new Vector3(currentPoint.x, currentPoint.y, currentPoint.z);
+                        newObj.transform.position = currentPoint;
                         arrowList.Add(newObj);
                     }
                 }
@@ -233,19 +233,19 @@ public class PlayerController : MonoBehaviour
         //将当前游戏物体的开始位置的坐标点从世界坐标点(x,y,z)转换为屏幕坐标点(x,y)
         Vector3 chaPos = Camera.main.WorldToScreenPoint(transform.position);
         //获取当前鼠标所在的屏幕坐标点(x,y)
-        Vector3 v3 = Input.mousePosition;
+        Vector3 mousePoint = Input.mousePosition;
         if (plane_changed == false)
         {
             //修改当前屏幕坐标点的z与游戏物体的开始位置的z值相同
-            v3.z = chaPos.z;
+            mousePoint.z = chaPos.z;
         }
         else
         {
-            v3.z = chaPos.z;
+            mousePoint.z = chaPos.z;
         }
         //将当前屏幕坐标点从屏幕坐标点(x,y)转换为世界坐标点(x,y,z),跟随鼠标。
-        v3 = Camera.main.ScreenToWorldPoint(v3);
-        return v3;
+        mousePoint = Camera.main.ScreenToWorldPoint(mousePoint);
+        return mousePoint;
     }
 
     //冻结
