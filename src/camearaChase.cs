@@ -30,7 +30,7 @@ public class camearaChase : MonoBehaviour
     {
         if(!cam_trans) {
             if(!camera_pose_freeze &&(!game_over)) {
-                this.transform.RotateAround(player.transform.position , new Vector3(0f,1f,0f), -30 * Time.deltaTime);
+                this.transform.RotateAround(player.transform.position , Vector3.up, -30 * Time.deltaTime);
                 rotation_record += 30 * Time.deltaTime;
                 if (rotation_record >= 90f) {
                     cam_trans = true;

@@ -20,14 +20,14 @@ public class gameControl : MonoBehaviour
     {
         if (waiting_for_rotation)
         {
-            playerCube.GetComponent<Rigidbody>().velocity = new Vector3(0f,0f,0f);
+            playerCube.GetComponent<Rigidbody>().velocity = Vector3.zero;
             if (Input.GetKeyDown("q"))
             {
                 cam.camera_pose_freeze = false;
                 Rigidbody player_cube_rigidbody = playerCube.GetComponent<Rigidbody>();
                 player_cube_rigidbody.useGravity = false;
                 player_cube_rigidbody.freezeRotation = true;
-                playerCube.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
+                playerCube.transform.rotation = Quaternion.identity;
                 playerCube.transform.Rotate(0f, -90f, 0f);
                 is_rotated = true;
                 waiting_for_rotation = false;
@@ -55,7 +55,7 @@ public class gameControl : MonoBehaviour
         {
             if (fold_trigger)
             {
-                playerCube.GetComponent<Rigidbody>().velocity = new Vector3(0f,0f,0f);
+                playerCube.GetComponent<Rigidbody>().velocity = Vector3.zero;
                 waiting_for_rotation = true;
                 playerController.Freeze(fold_trigger);
             }

@@ -131,10 +131,10 @@ namespace UnityEngine
     public class Transform
     {
         public Vector3 position;
-        public Quaternion rotation = new Quaternion(0f, 0f, 0f, 1f);
+        public Quaternion rotation = Quaternion.identity;
 
         public void Rotate(float x, float y, float z) =>
-            rotation = rotation * Quaternion.AngleAxis(y, new Vector3(0f, 1f, 0f))
+            rotation = rotation * Quaternion.AngleAxis(y, Vector3.up)
                 * Quaternion.AngleAxis(x, new Vector3(1f, 0f, 0f)) * Quaternion.AngleAxis(z, new Vector3(0f, 0f, 1f));
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
