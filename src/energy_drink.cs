@@ -15,19 +15,19 @@ public class energy_drink : MonoBehaviour
     void Update()
     {
     }
-    void OnTriggerStay(Collider col)
+    void OnTriggerStay(Collider other)
     {
         Debug.Log("trigger");
         if (!buy_drink)
         {
-            if (col.gameObject.name == "Player_cube")
+            if (other.gameObject.name == "Player_cube")
             {
                 Debug.Log("trigger diink");
                 if(Input.GetKey("q"))
                 {
                     buy_drink = true;
                     drink_machine_init.SetActive(false);
-                    col.gameObject.GetComponent<PlayerController>().powerMax = 4 * 500;
+                    other.gameObject.GetComponent<PlayerController>().powerMax = 4 * 500;
                 }
             }
         }
