@@ -65,8 +65,7 @@ public class camearaChase : MonoBehaviour
                 tmp_x = Mathf.Min(tmp_x , x_max);
             }
             
-            float y = this.transform.position.y;
-            this.transform.position = new Vector3(tmp_x , y , this.transform.position.z);
+            this.transform.position = new Vector3(tmp_x , this.transform.position.y , this.transform.position.z);
         }
     }
 }
